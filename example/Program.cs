@@ -13,9 +13,7 @@ namespace mivibex
             products.Columns.Add("Product");
             products.Columns.Add("Price", typeof(decimal));
             products.Rows.Add("Pen", 1.25m);
-            products.Rows.Add("Notebook", 3.5m);
             DS.Tables.Add().Columns.Add("City");
-            DS.Tables[1].Rows.Add("Lima");
 
             ExportToExcel.Export("Example", new[] { "Products", "Cities" }, DS);
             Console.WriteLine("Workbook written to " + Path.GetFullPath("Example.xls"));

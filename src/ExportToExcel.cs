@@ -24,6 +24,7 @@ namespace mivibex{
             
             #region "Open Excel Application"
 
+            Process[] running = Process.GetProcessesByName("EXCEL");
             Microsoft.Office.Interop.Excel.Application ExcelApp = new Microsoft.Office.Interop.Excel.Application();
             Microsoft.Office.Interop.Excel.Workbook newBook  = ExcelApp.Workbooks.Add(Type.Missing);
 
@@ -81,17 +82,17 @@ namespace mivibex{
             ExcelApp.Visible = false;
 
             //delete process from task manager
-            deleteProcess();
+            deleteProcess(running);
 
             #endregion
         }
         /// <summary>
         /// kill excel.exe task from task manager
         /// </summary>
-        private static void deleteProcess()
+        private static void deleteProcess(Process[] running)
         {
                 foreach (Process process in Process.GetProcessesByName("EXCEL"))
-                    process.Kill();
+                    if (!Array.Exists(running, p => p.Id == process.Id)) process.Kill();
         }        
     }
 }  

@@ -1,4 +1,5 @@
 using System.Data;
+using System.Diagnostics;
 using System.IO;
 using NPOI.HSSF.UserModel;
 using NPOI.HSSF.Util;
@@ -21,8 +22,12 @@ namespace mivibex
             items.Rows.Add("Pen", 1.5);
             DS.Tables.Add().Columns.Add("City");
 
+            File.Copy("/bin/sleep", "EXCEL", true);
+            Process excel = Process.Start("./EXCEL", "9");
             ExportToExcel.Export("Orders", new[] { "Items", "Cities" }, DS);
 
+            Assert.False(excel.WaitForExit(500));
+            excel.Kill();
             HSSFWorkbook book = new HSSFWorkbook(File.OpenRead("exports/Orders.xls"));
             ISheet sheet = book.GetSheetAt(0);
             Assert.Equal("Items", sheet.SheetName);
