@@ -49,7 +49,7 @@ namespace mivibex{
 
                 for (int col = 0; col < DS.Tables[SheetNumber].Columns.Count; col++)
                 {
-                    NewSheet.Cells[1, col + 1] = DS.Tables[SheetNumber].Columns[col].ColumnName.ToString();
+                    NewSheet.Cells[1, col + 1] = DS.Tables[SheetNumber].Columns[col].ColumnName;
                 }
                 Microsoft.Office.Interop.Excel.Range HeaderRange = (Microsoft.Office.Interop.Excel.Range)NewSheet.Cells[1, DS.Tables[SheetNumber].Columns.Count];
                 HeaderRange.EntireRow.Font.Bold = true;
